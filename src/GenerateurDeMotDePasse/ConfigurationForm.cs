@@ -23,8 +23,8 @@ namespace GenerateurDeMotDePasse
 
         public ConfigurationForm(bool darkMode)
         {
-            InitializeComponent();
             DarkModeEnabled = darkMode;
+            InitializeComponent();
             ApplyPopupTheme(darkMode); // Appliquer directement le thème passé dans le constructeur
             AddFooterText();
         }

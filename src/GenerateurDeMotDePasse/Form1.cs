@@ -181,9 +181,8 @@ namespace GenerateurDeMotDePasse
 
         private void buttonCopier_Click(object sender, EventArgs e)
         {
-            // Clipboard.SetText throws on an empty string, which is what the box holds before the
-            // first generation.
-            Clipboard.SetText(textBoxMotDePasse.Text);
+            if (textBoxMotDePasse.Text.Length > 0)
+                Clipboard.SetText(textBoxMotDePasse.Text);
         }
 
         private string GenererMotDePasse()
