@@ -31,7 +31,7 @@ namespace GenerateurDeMotDePasse
         {
             InitializeComponent();
 
-            this.Icon = new Icon("ZenneRix.ico");
+            this.Icon = new Icon(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZenneRix.ico"));
 
             this.FormBorderStyle = FormBorderStyle.Sizable;  // Permet de redimensionner
             this.MaximizeBox = true;                         // Active le bouton maximiser
@@ -71,7 +71,7 @@ namespace GenerateurDeMotDePasse
             // Icône dans la barre de notification
             notifyIcon1 = new NotifyIcon
             {
-                Icon = new Icon("ZenneRix.ico"),
+                Icon = new Icon(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZenneRix.ico")),
                 Visible = true
             };
 
@@ -109,6 +109,7 @@ namespace GenerateurDeMotDePasse
                 settings.Save();
                 ApplyTheme(settings.DarkMode);
             }
+            configForm.Dispose();
         }
 
         private void buttonConfig_Click(object sender, EventArgs e)
@@ -123,6 +124,7 @@ namespace GenerateurDeMotDePasse
                 settings.Save();
                 ApplyTheme(settings.DarkMode);
             }
+            configForm.Dispose();
         }
 
         // Appliquer le thème sur tous les contrôles

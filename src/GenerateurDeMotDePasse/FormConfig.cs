@@ -68,9 +68,10 @@ namespace GenerateurDeMotDePasse
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            // DarkModeEnabled is set on every close, whatever the result. settings.json is written
-            // here as well as by the caller after OK.
+            // Only a close with OK keeps the choice. settings.json is written here as well as by the
+            // caller after OK.
             base.OnFormClosing(e);
+            if (DialogResult != DialogResult.OK) return;
 
             DarkModeEnabled = checkBoxDarkMode.Checked;
             var settings = new Settings { DarkMode = DarkModeEnabled };

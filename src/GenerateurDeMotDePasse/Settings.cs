@@ -6,9 +6,9 @@ namespace GenerateurDeMotDePasse
     public class Settings
     {
         /// <summary>
-        /// Relative path, resolved against the current working directory.
+        /// Beside the program, whatever the working directory.
         /// </summary>
-        private static string settingsPath = "settings.json";
+        private static string settingsPath = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "settings.json");
 
         public bool DarkMode { get; set; }
 

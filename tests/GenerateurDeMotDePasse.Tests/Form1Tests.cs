@@ -10,8 +10,8 @@ using Xunit;
 
 namespace GenerateurDeMotDePasse.Tests
 {
-    // Form1 reads ZenneRix.ico and settings.json from the working directory, as when started
-    // from the build's output folder.
+    // Form1 keeps settings.json beside the program; the working directory is set there so that
+    // the tests reach the same file.
     public class Form1Tests : IDisposable
     {
         private static readonly Color Sombre = Color.FromArgb(30, 30, 30);
