@@ -11,7 +11,6 @@ namespace GenerateurDeMotDePasse
     /// </summary>
     public class Form1 : Form
     {
-        // Déclaration explicite des contrôles pour que le compilateur les reconnaisse
         private NotifyIcon notifyIcon1;
         private ContextMenuStrip contextMenuStrip1;
         private ToolStripMenuItem paramètresToolStripMenuItem;
@@ -140,7 +139,7 @@ namespace GenerateurDeMotDePasse
             }
         }
 
-        // Méthode récursive pour appliquer le thème sur les contrôles enfants
+        // Appliquer le thème sur un contrôle enfant
         private void ApplyControlTheme(Control ctrl, bool darkMode)
         {
             if (ctrl is Button button)
@@ -172,8 +171,6 @@ namespace GenerateurDeMotDePasse
             // closes.
             notifyIcon1.Dispose();
         }
-
-        // --- Reste du code de génération mot de passe ---
 
         private void buttonGenerer_Click(object sender, EventArgs e)
         {
