@@ -174,8 +174,7 @@ namespace GenerateurDeMotDePasse
 
         private void buttonGenerer_Click(object sender, EventArgs e)
         {
-            string motDePasse = GenererMotDePasse();
-            textBoxMotDePasse.Text = motDePasse;
+            textBoxMotDePasse.Text = GenererMotDePasse();
         }
 
         private void buttonCopier_Click(object sender, EventArgs e)
